@@ -323,7 +323,7 @@ public class GamePlayManager : MonoBehaviour {
         btnSound.Play();
         if (val)
         {
-            congratsPanel.SetActive(false);
+            congratsPanel.SetActive(true);
         }
         else
         {
@@ -399,7 +399,7 @@ public class GamePlayManager : MonoBehaviour {
             TsAdsManager.ShowUnityAd();
             GameConstants.toggleAdCheck = 1;
         }
-        Analytics.LogLevelComplete(GameConstants.activeLevel-1);
+        Analytics.LogLevelComplete(GameConstants.activeLevel);
         levelCompletePanel.SetActive(true);
         nextLevel();
         toggleRatePanel(true);

@@ -90,12 +90,14 @@ public class LevelManager : MonoBehaviour {
                 break;
             case 9:
                 levels[8].SetActive(true);
+                gpm.player.SetActive(true);
                 gpm.player.transform.position = startingPoints[8].gameObject.transform.position;
                 gpm.player.transform.rotation = startingPoints[8].gameObject.transform.rotation;
                 levelBike[8].SetActive(true);
                 break;
             case 10:
                 levels[9].SetActive(true);
+                gpm.player.SetActive(true);
                 gpm.player.transform.position = startingPoints[9].gameObject.transform.position;
                 gpm.player.transform.rotation = startingPoints[9].gameObject.transform.rotation;
                 levelCar[9].SetActive(true);
