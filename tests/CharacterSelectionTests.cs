@@ -38,7 +38,9 @@ public class CharacterSelectionTests : GameTest
         AssertHero(3, true);
         Run("nextCar");
         AssertHero(1, false);
-        Run("prevCar");
+        Run("nextCar");
+        AssertHero(2, true);
+        Run("prevCar", "prevCar");
         AssertHero(3, true);
     }
 
