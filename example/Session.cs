@@ -66,10 +66,10 @@ public static class Session
     // Presses the button wired to that public method of a script in the scene.
     static void Press(string method, string argument)
     {
-        var script = Host.objects.SelectMany(o => o.GetComponents<MonoBehaviour>())
-            .FirstOrDefault(s => s.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly) != null)
-            ?? throw new ArgumentException("no button calls " + method);
-        var info = script.GetType().GetMethod(method);
+        var (script, info) = Host.objects.SelectMany(o => o.GetComponents<MonoBehaviour>())
+            .Select(s => (s, s.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly)))
+            .FirstOrDefault(button => button.Item2 != null);
+        if (info == null) throw new ArgumentException("no button calls " + method);
         var parameters = info.GetParameters();
         if (parameters.Length != (argument == null ? 0 : 1)) throw new ArgumentException(method + " takes " + parameters.Length + " argument(s)");
         info.Invoke(script, parameters.Select(p => Convert.ChangeType(argument, p.ParameterType)).ToArray());

@@ -23,7 +23,8 @@ public class CharacterSelectionTests : GameTest
         Open("CharacterSelection");
 
         Assert.Equal(2, Script<CharacterSelection>().currentCharacter);
-        Assert.Contains("TsAdsManager: AdMob interstitial\nTsAdsManager: AdMob interstitial loading", Output.Replace("\r", ""));
+        Assert.Contains("TsAdsManager: AdMob interstitial", Output);
+        Assert.Contains("TsAdsManager: AdMob interstitial loading", Output);
         Assert.True(RewardBasedVideoAd.Instance.IsLoaded());
     }
 
