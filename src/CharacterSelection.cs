@@ -32,9 +32,15 @@ public class CharacterSelection : MonoBehaviour
         rewardBasedVideoAd = RewardBasedVideoAd.Instance;
         RequestRewardBasedVideo();
         // Both handlers are attached to the shared RewardBasedVideoAd.Instance, so every reward
-        // from it runs HandleRewardBasedVideoRewarded.
+        // from it runs HandleRewardBasedVideoRewarded until OnDestroy takes them off.
         rewardBasedVideoAd.OnAdFailedToLoad += HandleRewardBasedVideoFailedToLoad;
         rewardBasedVideoAd.OnAdRewarded += HandleRewardBasedVideoRewarded;
+    }
+
+    void OnDestroy()
+    {
+        rewardBasedVideoAd.OnAdFailedToLoad -= HandleRewardBasedVideoFailedToLoad;
+        rewardBasedVideoAd.OnAdRewarded -= HandleRewardBasedVideoRewarded;
     }
 
     private void RequestRewardBasedVideo()

@@ -242,6 +242,8 @@ namespace UnityEngine
             }
             keyReleased = null;
             if (levelToLoad == null) return false;
+            // The old scene's scripts are destroyed.
+            foreach (var script in objects.SelectMany(o => o.GetComponents<MonoBehaviour>()).Where(s => s.awoken)) script.Call("OnDestroy");
             objects.Clear();
             invokes.Clear();
             Application.loadedLevelName = levelToLoad;

@@ -94,9 +94,11 @@ public class CharacterSelectionTests : GameTest
     public void AWatchedAdMobVideoUnlocksHeroTwo()
     {
         Open("CharacterSelection");
-        Run("nextCar", "unlockCharacter", "showAdmobRewardedVideo");
+        Run("toMainMenu", "toCharacterSelection", "nextCar", "unlockCharacter", "showAdmobRewardedVideo");
 
         Assert.Contains("AdMob: rewarded video", Output);
+        // The picker left earlier no longer answers the shared video's reward.
+        Assert.Single(Output.Split('\n'), line => line.Trim() == "User rewarded with: Mummy 2");
         Assert.Equal(1, Saved(GameConstants.mummy1));
         Assert.False(Shown("confirmationPanel"));
         AssertHero(2, false);
