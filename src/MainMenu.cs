@@ -40,7 +40,10 @@ public class MainMenu : MonoBehaviour {
     public void toLevelSelection()
     {
         btnSound.Play();
-        Advertisement.Show();
+        if (PlayerPrefs.GetInt(GameConstants.removeAds, 0) != 1)
+        {
+            Advertisement.Show();
+        }
 
         Application.LoadLevel("LevelSelection");
     }

@@ -37,6 +37,13 @@ public class MainMenuTests : GameTest
         Assert.Contains("Unity Ads: interstitial", Output);
         Assert.Equal("LevelSelection", Application.loadedLevelName);
 
+        // A player who bought ad removal goes on without the interstitial.
+        PlayerPrefs.SetInt(GameConstants.removeAds, 1);
+        Open("MainMenu");
+        Run("toLevelSelection");
+        Assert.Single(Output.Split('\n'), line => line.Trim() == "Unity Ads: interstitial");
+        Assert.Equal("LevelSelection", Application.loadedLevelName);
+
         Open("MainMenu");
         Run("toCharacterSelection");
         Assert.Equal("CharacterSelection", Application.loadedLevelName);
