@@ -81,6 +81,10 @@ public class GamePlayManager : MonoBehaviour {
             Invoke("GameOver", 1f);
             oneTimeCheck = true;
         }
+        if (oneTimeCheck)
+        {
+            return;
+        }
 
         //Level 1
         if (GameConstants.activeLevel == 1)
