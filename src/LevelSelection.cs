@@ -102,8 +102,7 @@ public class LevelSelection : MonoBehaviour {
     public void selectLevel(int num)
     {
         btnSound.Play();
-        bool unlocked = false;
-        unlocked = checkIfLocked(num);
+        bool unlocked = checkIfLocked(num);
         if (unlocked)
         {
             GameConstants.activeLevel = num;
