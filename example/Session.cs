@@ -67,8 +67,8 @@ public static class Session
     static void Press(string method, string argument)
     {
         var (script, info) = Host.objects.SelectMany(o => o.GetComponents<MonoBehaviour>())
-            .Select(s => (s, s.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly)))
-            .FirstOrDefault(button => button.Item2 != null);
+            .Select(s => (script: s, info: s.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly)))
+            .FirstOrDefault(button => button.info != null);
         if (info == null) throw new ArgumentException("no button calls " + method);
         var parameters = info.GetParameters();
         if (parameters.Length != (argument == null ? 0 : 1)) throw new ArgumentException(method + " takes " + parameters.Length + " argument(s)");
